@@ -28,7 +28,7 @@ namespace Welmevel.RYControls
 			private string _Text;
 			private int _ColSpan;
 			private int _SpanRowWith;
-			private int _RelateIndex;
+			private int _RelateIndex = -1;
 			private bool _isColSpan;
 			private bool _isMiddle;
 			
@@ -124,7 +124,7 @@ namespace Welmevel.RYControls
 						{//判断列需要合并，画分割线 									 
 							// Spanned columns other than the last get a right border only in the
 							// lower half. This leaves the caption band above them undivided.
-							e.Graphics.DrawLine(gridLinePen, e.CellBounds.Right - 1, e.CellBounds.Top + e.ClipBounds.Height / 2, e.CellBounds.Right - 1, e.CellBounds.Bottom);
+							e.Graphics.DrawLine(gridLinePen, e.CellBounds.Right - 1, e.CellBounds.Top + e.CellBounds.Height / 2, e.CellBounds.Right - 1, e.CellBounds.Bottom);
 						}
 						else
 						{//不需要合并
@@ -139,14 +139,14 @@ namespace Welmevel.RYControls
 							e.Graphics.DrawLine(gridLinePen, e.CellBounds.Left, e.CellBounds.Bottom - e.CellBounds.Height/2, e.CellBounds.Right, e.CellBounds.Bottom - e.CellBounds.Height / 2);								
 						}
 						
-						if(e.ColumnIndex > -1 && topRow.Cells[e.ColumnIndex].RelateIndex > 0 && topRow.Cells[e.ColumnIndex].Text != null)
+						if(e.ColumnIndex > -1 && topRow.Cells[e.ColumnIndex].RelateIndex >= 0 && topRow.Cells[e.ColumnIndex].Text != null)
 						{//写顶部信息 如实验A
 							//获得标题头合并列范围，刷新图形
 							Rectangle bcell = e.CellBounds;
 							// The caption box is as wide as the whole span. It is shifted left by
-							// the widths of every spanned column except the first. With widths 50,
-							// 60 and 70, the box is 180 wide and starts 130 (plus 1) left of the
-							// last cell.
+							// the widths of every spanned column except the last. With widths 50,
+							// 60 and 70, the box is 180 wide and starts 110 (plus 1) left of the
+							// last cell, at the span's left edge.
 							Rectangle brect = new Rectangle(bcell.X - 1 - this.GetSpanWidth(topRow.Cells[e.ColumnIndex].RelateIndex, 1), e.CellBounds.Y + 5, GetSpanWidth(topRow.Cells[e.ColumnIndex].RelateIndex, 0), e.CellBounds.Height/2);
 							StringFormat format = new StringFormat();
 							format.Alignment = StringAlignment.Center;							
@@ -244,9 +244,9 @@ namespace Welmevel.RYControls
 		private int GetSpanWidth(int idx, int self)
 		{			
 		    int w = 0;			
-			// This sums the widths of columns idx+self through idx+ColSpan-1. Passing self 0
-			// covers the whole span, and passing 1 skips its first column.
-			for(int i = idx+self; i < idx+topRow.Cells[idx].ColSpan; i++)
+			// This sums the widths of columns idx through idx+ColSpan-1-self. Passing self 0
+			// covers the whole span, and passing 1 skips its last column.
+			for(int i = idx; i < idx+topRow.Cells[idx].ColSpan-self; i++)
 			{
 				w += this.Columns[i].Width;
 			}			
