@@ -9,13 +9,12 @@ namespace Welmevel.RYControls.Tests
 {
 	public class RYGridViewTests
 	{
-		static RYGridView NewGrid(params int[] widths)
+		static RYGridView NewGrid(int columns)
 		{
 			RYGridView grid = new RYGridView();
-			for(int i=0; i<widths.Length; i++)
+			for(int i=0; i<columns; i++)
 			{
 				grid.Columns.Add("c"+i, "C"+i);
-				grid.Columns[i].Width = widths[i];
 			}
 			return grid;
 		}
@@ -23,7 +22,7 @@ namespace Welmevel.RYControls.Tests
 		[Fact]
 		public void AddingAColumnRebuildsTopRowAndDiscardsTitleHeader()
 		{
-			using(RYGridView grid = NewGrid(50, 60, 70))
+			using(RYGridView grid = NewGrid(3))
 			{
 				grid.TitleHeader = new string[] { "1|Group|3" };
 				grid.Columns.Add("c3", "C3");
@@ -36,7 +35,7 @@ namespace Welmevel.RYControls.Tests
 		[Fact]
 		public void TitleHeaderEntriesAreParsedIntoTopRow()
 		{
-			using(RYGridView grid = NewGrid(80, 50, 60, 70, 90, 70))
+			using(RYGridView grid = NewGrid(6))
 			{
 				grid.TitleHeader = new string[] { "1|Group|2", "3|Test A|3" };
 				
