@@ -148,9 +148,11 @@ namespace Welmevel.RYControls
 							// 60 and 70, the box is 180 wide and starts 110 (plus 1) left of the
 							// last cell, at the span's left edge.
 							Rectangle brect = new Rectangle(bcell.X - 1 - this.GetSpanWidth(topRow.Cells[e.ColumnIndex].RelateIndex, 1), e.CellBounds.Y + 5, GetSpanWidth(topRow.Cells[e.ColumnIndex].RelateIndex, 0), e.CellBounds.Height/2);
-							StringFormat format = new StringFormat();
-							format.Alignment = StringAlignment.Center;							
-							e.Graphics.DrawString(topRow.Cells[e.ColumnIndex].Text, e.CellStyle.Font, System.Drawing.Brushes.Crimson, brect, format);								
+							using (StringFormat format = new StringFormat())
+							{
+								format.Alignment = StringAlignment.Center;							
+								e.Graphics.DrawString(topRow.Cells[e.ColumnIndex].Text, e.CellStyle.Font, System.Drawing.Brushes.Crimson, brect, format);								
+							}
 						}
 						
 						float posHeight = 0f;
@@ -161,12 +163,12 @@ namespace Welmevel.RYControls
 								Rectangle rect = e.CellBounds;
 								// Names of spanned columns are centred vertically in the lower
 								// half. Other names are centred in the full cell height.
-								posHeight = rect.Y + (e.CellBounds.Height/2) + (e.CellBounds.Height/2 - e.Graphics.MeasureString(e.Value.ToString(), e.CellStyle.Font).Height)/2f;
+								posHeight = rect.Y + (e.CellBounds.Height/2) + (e.CellBounds.Height/2 - e.Graphics.MeasureString(Convert.ToString(e.Value), e.CellStyle.Font).Height)/2f;
 							}
 							else
 							{
 								Rectangle rect = e.CellBounds; 
-								posHeight = rect.Y + (e.CellBounds.Height - e.Graphics.MeasureString(e.Value.ToString(), e.CellStyle.Font).Height)/2f;
+								posHeight = rect.Y + (e.CellBounds.Height - e.Graphics.MeasureString(Convert.ToString(e.Value), e.CellStyle.Font).Height)/2f;
 							}
 							
 							if(e.Value != null)
@@ -207,6 +209,8 @@ namespace Welmevel.RYControls
 		{
 			if(TitleHeader != null)
 			{
+				// 重建顶行，清掉上次设置的合并信息
+				topRow = new TopRow(this.Columns.Count);
 				for(int i=0; i<TitleHeader.GetLength(0); i++)
 				{
 					string strVal = TitleHeader[i];

@@ -72,6 +72,21 @@ namespace Welmevel.RYControls.Tests
 		}
 		
 		[Fact]
+		public void AColumnHeaderWithoutTextIsPainted()
+		{
+			using(RYGridView grid = new RYGridView())
+			using(Bitmap bmp = new Bitmap(300, 100))
+			{
+				grid.Size = bmp.Size;
+				grid.Columns.Add("c0", "C0");
+				grid.Columns.Add("c1", null);
+				grid.TitleHeader = new string[] { "1|Group|2" };
+				
+				Assert.Null(Record.Exception(() => grid.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size))));
+			}
+		}
+		
+		[Fact]
 		public void EmptyTitleHeaderLeavesTheHeaderToTheGrid()
 		{
 			Rectangle[] h;

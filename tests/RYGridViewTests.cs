@@ -37,6 +37,8 @@ namespace Welmevel.RYControls.Tests
 		{
 			using(RYGridView grid = NewGrid(6))
 			{
+				// 再次设置时替换先前的合并信息
+				grid.TitleHeader = new string[] { "1|Old|6" };
 				grid.TitleHeader = new string[] { "1|Group|2", "3|Test A|3" };
 				
 				// 每格：标题|ColSpan|isColSpan|isMiddle
