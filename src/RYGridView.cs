@@ -142,12 +142,11 @@ namespace Welmevel.RYControls
 						if(e.ColumnIndex > -1 && topRow.Cells[e.ColumnIndex].RelateIndex >= 0 && topRow.Cells[e.ColumnIndex].Text != null)
 						{//写顶部信息 如实验A
 							//获得标题头合并列范围，刷新图形
-							Rectangle bcell = e.CellBounds;
 							// The caption box is as wide as the whole span. It is shifted left by
 							// the widths of every spanned column except the last. With widths 50,
 							// 60 and 70, the box is 180 wide and starts 110 (plus 1) left of the
 							// last cell, at the span's left edge.
-							Rectangle brect = new Rectangle(bcell.X - 1 - this.GetSpanWidth(topRow.Cells[e.ColumnIndex].RelateIndex, 1), e.CellBounds.Y + 5, GetSpanWidth(topRow.Cells[e.ColumnIndex].RelateIndex, 0), e.CellBounds.Height/2);
+							Rectangle brect = new Rectangle(e.CellBounds.X - 1 - this.GetSpanWidth(topRow.Cells[e.ColumnIndex].RelateIndex, 1), e.CellBounds.Y + 5, GetSpanWidth(topRow.Cells[e.ColumnIndex].RelateIndex, 0), e.CellBounds.Height/2);
 							using (StringFormat format = new StringFormat())
 							{
 								format.Alignment = StringAlignment.Center;							
@@ -160,15 +159,13 @@ namespace Welmevel.RYControls
 						{
 							if(topRow.Cells[e.ColumnIndex].isColSpan)
 							{						
-								Rectangle rect = e.CellBounds;
 								// Names of spanned columns are centred vertically in the lower
 								// half. Other names are centred in the full cell height.
-								posHeight = rect.Y + (e.CellBounds.Height/2) + (e.CellBounds.Height/2 - e.Graphics.MeasureString(Convert.ToString(e.Value), e.CellStyle.Font).Height)/2f;
+								posHeight = e.CellBounds.Y + (e.CellBounds.Height/2) + (e.CellBounds.Height/2 - e.Graphics.MeasureString(Convert.ToString(e.Value), e.CellStyle.Font).Height)/2f;
 							}
 							else
 							{
-								Rectangle rect = e.CellBounds; 
-								posHeight = rect.Y + (e.CellBounds.Height - e.Graphics.MeasureString(Convert.ToString(e.Value), e.CellStyle.Font).Height)/2f;
+								posHeight = e.CellBounds.Y + (e.CellBounds.Height - e.Graphics.MeasureString(Convert.ToString(e.Value), e.CellStyle.Font).Height)/2f;
 							}
 							
 							if(e.Value != null)
